@@ -13,9 +13,9 @@ public class _GameSaveLoad : MonoBehaviour
 	
 	public string _FileName;
 	/// <summary>
-	/// Windows path separator; Start and the directory methods set this again with the same value.
+	/// Joined with "/", a separator on every platform that Unity runs on; Start and the directory methods set this again with the same value.
 	/// </summary>
-	private string _FileLocation = Application.dataPath + "\\SaveFiles";
+	private string _FileLocation = Application.dataPath + "/SaveFiles";
 	
 	public UserData myData;
 	
@@ -64,7 +64,7 @@ public class _GameSaveLoad : MonoBehaviour
 		CheckDirectory();
 		
 		//Define save location
-		 _FileLocation = Application.dataPath + "\\SaveFiles";
+		 _FileLocation = Application.dataPath + "/SaveFiles";
 
 		myData = new UserData();
 	}
@@ -120,7 +120,7 @@ public class _GameSaveLoad : MonoBehaviour
 	void CreateXML()
 	{
 		FileInfo _fileInfo = new FileInfo(_FileLocation
-		                                  + "\\" +
+		                                  + "/" +
 		                                  _FileName);
 		StreamWriter _writer;
 
@@ -146,7 +146,7 @@ public class _GameSaveLoad : MonoBehaviour
 	
 	public void CheckDirectory()
 	{
-		if (Directory.Exists(Application.dataPath + "\\SaveFiles")) 
+		if (Directory.Exists(Application.dataPath + "/SaveFiles")) 
 		{
 			return;
 		}
@@ -160,7 +160,7 @@ public class _GameSaveLoad : MonoBehaviour
 		CheckDirectory();
 		
 		//Define save location
-		 _FileLocation = Application.dataPath + "\\SaveFiles";
+		 _FileLocation = Application.dataPath + "/SaveFiles";
 		
 		DirectoryInfo dir = new DirectoryInfo(_FileLocation);
 		// Only .xml files are counted, and other files in the folder are ignored.
@@ -175,7 +175,7 @@ public class _GameSaveLoad : MonoBehaviour
 		CheckDirectory();
 		
 		//Define save location
-		 _FileLocation = Application.dataPath + "\\SaveFiles";
+		 _FileLocation = Application.dataPath + "/SaveFiles";
 		
 		UserData[] myUserData;
 		DirectoryInfo dir = new DirectoryInfo(_FileLocation);
@@ -206,7 +206,7 @@ public class _GameSaveLoad : MonoBehaviour
 			//Check whether the file is a Super Heights save file
 			if (TestSaveFile(files[i]))
 			{
-				StreamReader sr = File.OpenText(_FileLocation + "\\" + files[i]);			//Read the file and store it as a string
+				StreamReader sr = File.OpenText(_FileLocation + "/" + files[i]);			//Read the file and store it as a string
 		
 				temp = sr.ReadToEnd();
 		
@@ -239,8 +239,8 @@ public class _GameSaveLoad : MonoBehaviour
 	
 	public bool TestSaveFile(string fileName)
 	{
-		Debug.Log(_FileLocation + "\\" + fileName);
-		StreamReader sr = File.OpenText(_FileLocation + "\\" + fileName);			//Read the file and store it as a string
+		Debug.Log(_FileLocation + "/" + fileName);
+		StreamReader sr = File.OpenText(_FileLocation + "/" + fileName);			//Read the file and store it as a string
 		
 		string temp = sr.ReadToEnd();
 		
@@ -269,7 +269,7 @@ public class _GameSaveLoad : MonoBehaviour
 		// value.
 		try
 		{	
-			StreamReader sr = File.OpenText(_FileLocation + "\\" + _FileName);			//Read the file and store it as a string
+			StreamReader sr = File.OpenText(_FileLocation + "/" + _FileName);			//Read the file and store it as a string
 		
 			string temp = sr.ReadToEnd();
 		
