@@ -10,7 +10,7 @@ namespace UnityEngine {
 		public const float FixedStep = 0.02f;
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
-		static readonly List<(MonoBehaviour owner, IEnumerator routine, float resume)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
+		static readonly List<Routine> routines = new List<Routine>();
 		static HashSet<Renderer> visible = new HashSet<Renderer>();
 		static int frames;
 
@@ -40,7 +40,7 @@ namespace UnityEngine {
 				Physics.Simulate(FixedStep);
 				Run("Update");
 				Run("LateUpdate");
-				foreach (var r in routines.ToList())
+				foreach (Routine r in routines.ToList())
 					if (!r.owner || !r.owner.gameObject.activeSelf) routines.Remove(r);
 					else if (Time.time >= r.resume) Advance(r);
 				CheckVisibility();
@@ -66,16 +66,21 @@ namespace UnityEngine {
 			m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length > 0 ? new[] { value } : null, null);
 		}
 
-		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
-			var r = (owner, routine, 0f);
+		class Routine {
+			internal MonoBehaviour owner;
+			internal IEnumerator body;
+			internal float resume;
+		}
+
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) {
+			Routine r = new Routine { owner = owner, body = body };
 			routines.Add(r);
 			Advance(r);
 		}
 
-		static void Advance((MonoBehaviour owner, IEnumerator routine, float resume) r) {
-			int at = routines.IndexOf(r);
-			if (!r.routine.MoveNext()) routines.RemoveAt(at);
-			else routines[at] = (r.owner, r.routine, r.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0);
+		static void Advance(Routine r) {
+			if (!r.body.MoveNext()) routines.Remove(r);
+			else r.resume = r.body.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 
 		// OnBecameInvisible goes to an object whose renderer no camera sees any more.

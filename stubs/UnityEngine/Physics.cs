@@ -50,9 +50,10 @@ namespace UnityEngine {
 			float nearest = float.PositiveInfinity;
 			foreach (BoxCollider box in Boxes()) {
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+				Vector3 at = box.transform.position, half = box.half;
 				for (int i = 0; i < 3; i++) {
 					float o = ray.origin[i], d = ray.direction[i];
-					float low = box.transform.position[i] - box.half[i], high = box.transform.position[i] + box.half[i];
+					float low = at[i] - half[i], high = at[i] + half[i];
 					if (d == 0) {
 						if (o < low || o > high) enter = float.PositiveInfinity;
 						continue;
