@@ -22,6 +22,7 @@ namespace UnityEngine {
 			Physics.touching.Clear();
 			PlayerPrefs.values.Clear();
 			Input.touches.Clear();
+			Input.mouseButtonDown = false;
 			Time.time = frames = 0;
 		}
 

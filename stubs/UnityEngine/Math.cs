@@ -71,11 +71,9 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float Rad2Deg = 180 / MathF.PI, Deg2Rad = MathF.PI / 180;
+		public const float Rad2Deg = 180 / MathF.PI;
 		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
 		public static float Abs(float f) => MathF.Abs(f);
-		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
 		public static float Repeat(float t, float length) => t - MathF.Floor(t / length) * length;
 
 		// Takes the short way round, as Unity does.

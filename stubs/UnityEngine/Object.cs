@@ -125,6 +125,6 @@ namespace UnityEngine {
 		}
 
 		// The scripts turn about z alone.
-		public Quaternion localRotation => new Quaternion(0, 0, Mathf.Sin(euler.z * Mathf.Deg2Rad / 2), Mathf.Cos(euler.z * Mathf.Deg2Rad / 2));
+		public Quaternion localRotation => new Quaternion(0, 0, MathF.Sin(euler.z / Mathf.Rad2Deg / 2), MathF.Cos(euler.z / Mathf.Rad2Deg / 2));
 	}
 }

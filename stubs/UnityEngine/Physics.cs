@@ -98,8 +98,9 @@ namespace UnityEngine {
 		}
 
 		static bool Overlap(BoxCollider a, BoxCollider b) {
+			Vector3 apart = a.transform.position - b.transform.position, reach = a.half + b.half;
 			for (int i = 0; i < 3; i++)
-				if (Mathf.Abs(a.transform.position[i] - b.transform.position[i]) >= a.half[i] + b.half[i]) return false;
+				if (Mathf.Abs(apart[i]) >= reach[i]) return false;
 			return true;
 		}
 	}
