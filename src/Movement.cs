@@ -210,7 +210,7 @@ public class Movement : MonoBehaviour {
 		
 		float currVelocityX = transform.localScale.x;
 		float velocityX = 1;
-		float velocityY = 1;
+		float velocityY = 0;
 		float finX = 0.0f;
 		float finY = 1;
 		bool ret = false;
@@ -251,7 +251,7 @@ public class Movement : MonoBehaviour {
 			}
 		}
 		
-		// When vertical speed is exactly 0, velocityY keeps its initial 1.
+		// When vertical speed is exactly 0, velocityY keeps its initial 0.
 		if(rigidbody.velocity.y < 0) {
 			if(rigidbody.velocity.y < -VelocityLimit) {
 				velocityY = -VelocityLimit;

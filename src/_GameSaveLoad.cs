@@ -265,8 +265,8 @@ public class _GameSaveLoad : MonoBehaviour
 	
 	public bool LoadXML()
 	{
-		// If the read or the parse fails, the error is only logged and myData keeps its previous
-		// value.
+		// If the read or the parse fails, the error is logged, myData keeps its previous value and
+		// false is returned.
 		try
 		{	
 			StreamReader sr = File.OpenText(_FileLocation + "/" + _FileName);			//Read the file and store it as a string
@@ -282,10 +282,10 @@ public class _GameSaveLoad : MonoBehaviour
 		{
 			Debug.Log("Filename: " + _FileName);
 			Debug.Log("Userdata name: " + myData._iUser.name);
+			return false;
 		}
 		
 	
-		// Always returns true, even when loading failed.
 		return true;
 	}
 }

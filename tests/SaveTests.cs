@@ -32,7 +32,10 @@ public class SaveTests : SceneTest {
 		Assert.Equal(new[] { "Ann", "Bob" }, game.CreateSaveFileList().Select(d => d._iUser.name).OrderBy(n => n));
 		game.SetSaveFileName("Ann");
 		game.myData = new UserData();
-		game.LoadXML();
+		Assert.True(game.LoadXML());
+		Assert.Equal("Ann", game.myData._iUser.name);
+		File.WriteAllText(Path.Combine(saves, "Ann.xml"), "Super Heights Save File");
+		Assert.False(game.LoadXML());
 		Assert.Equal("Ann", game.myData._iUser.name);
 		_GameSaveLoad placed = Add<_GameSaveLoad>("Placed");
 		Assert.Same(placed, _GameSaveLoad.Instance);
