@@ -100,9 +100,8 @@ public class Movement : MonoBehaviour {
             // Clearing the flag lets the next death start a fresh 2-second wait.
             deadTimerStart = false;
 
-            Vector3 CheckToUpRight = new Vector3(1, 0, 0);
             // Anything within 500 units along +x gives a chance of the panic clip each frame.
-            if(Physics.Raycast(transform.localPosition, CheckToUpRight, 500)) {
+            if(Physics.Raycast(transform.localPosition, Vector3.right, 500)) {
                 PlayPanicAnim();
             }
 		}
@@ -126,8 +125,7 @@ public class Movement : MonoBehaviour {
 			}
 		}
 		
-		int StartTouch = Input.touchCount;
-		if(Alive && Started && !MenuOpen && StartTouch > 0) {
+		if(Alive && Started && !MenuOpen && Input.touchCount > 0) {
 			// Only the first touch steers. The tap sound plays only on the frame that touch
 			// begins.
 			if(Input.GetTouch(0).phase == TouchPhase.Began && tapSound) {
@@ -208,10 +206,8 @@ public class Movement : MonoBehaviour {
 			rigidbody.AddForce(new Vector3(0,-50,0));
 		} 
 		
-		float currVelocityX = transform.localScale.x;
 		float velocityX = 1;
 		float velocityY = 0;
-		float finX = 0.0f;
 		float finY = 1;
 		bool ret = false;
 		

@@ -13,6 +13,7 @@ namespace UnityEngine {
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
+		public static Vector3 right => new Vector3(1, 0, 0);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 		internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
