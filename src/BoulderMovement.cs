@@ -22,16 +22,16 @@ public class BoulderMovement : MonoBehaviour
 	{
 		if(collision.collider.tag == "Player")
 		{
-			Rigidbody temp = collision.collider.gameObject.GetComponent<Rigidbody>();
-			if(temp)
+			Rigidbody playerRig = collision.collider.gameObject.GetComponent<Rigidbody>();
+			if(playerRig)
 			{
 				// Pushes the player opposite to their own velocity, scaled by CollisionForce times
 				// 1000, so with the default of 50 the push is 50000 along that direction.
-				Vector3 tempVector = -temp.velocity.normalized * CollisionForce * 1000;
+				Vector3 tempVector = -playerRig.velocity.normalized * CollisionForce * 1000;
 				// Only the x part of the push is kept, with a fixed downward -200 and no z
 				// component.
 				tempVector = new Vector3(tempVector.x, -200, 0);
-				temp.AddForce(tempVector, ForceMode.Impulse);
+				playerRig.AddForce(tempVector, ForceMode.Impulse);
 			}
 
 			collision.collider.gameObject.GetComponent<Movement>().DeathAction();

@@ -155,9 +155,9 @@ public class Movement : MonoBehaviour {
 				// lifts. Above length 1 it is rescaled to Speed: a target 30 units right gives
 				// (30,0,0), which becomes (1,0,0) at Speed 1.
 				movement += (targetLocation - transform.position);
-				float distanceToTarget = movement.magnitude;
+				float movementLength = movement.magnitude;
 				
-				if(distanceToTarget < 1.0f) {
+				if(movementLength < 1.0f) {
 					validMovement = false;
 				}
 				else {
@@ -187,9 +187,9 @@ public class Movement : MonoBehaviour {
 			if(validMovement) {
 				IsMoving = true;
 				movement += (targetLocation - transform.position);
-				float distanceToTarget = movement.magnitude;
+				float movementLength = movement.magnitude;
 				
-				if(distanceToTarget < 1.0f) {
+				if(movementLength < 1.0f) {
 					validMovement = false;
 				}
 				else {
@@ -382,8 +382,8 @@ public class Movement : MonoBehaviour {
 		}
 		// The scene must contain an object tagged TrapManager, or this lookup yields null and the
 		// next line throws.
-		GameObject RespawnTarget = GameObject.FindGameObjectWithTag("TrapManager");
-		trapManager = RespawnTarget.GetComponent<TrapManager>();
+		GameObject trapManagerObject = GameObject.FindGameObjectWithTag("TrapManager");
+		trapManager = trapManagerObject.GetComponent<TrapManager>();
 		if(trapManager) {
 			trapManager.ResetAllTraps();
 		}
