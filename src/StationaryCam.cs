@@ -12,7 +12,7 @@ public class StationaryCam : MonoBehaviour {
 		int height = Screen.height;
 		// A zero size would divide by zero in the ratio.
 		if(width > 0 && height > 0) {
-			double ratio = (double)width / (double)height;
+			double ratio = (double)width / height;
 			Debug.Log("x " + width + " y " + height + " " + ratio);
 			// This reduces to height / (2 * PixelSize). At 1080 pixels high and PixelSize 1 the
 			// size is 540, one world unit per screen pixel.

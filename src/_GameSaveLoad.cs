@@ -40,7 +40,7 @@ public class _GameSaveLoad : MonoBehaviour
 					Debug.LogError("GameSavePrefab does not contain a _GameSaveLoad script. Please add and configure.");
 				}
 				
-				instance = gameSave.GetComponent<_GameSaveLoad>();
+				instance = gameSaveScript;
 				gameSave.name = "GameSave";
 				DontDestroyOnLoad(gameSave);
 			}
@@ -103,9 +103,6 @@ public class _GameSaveLoad : MonoBehaviour
 		XmlSerializer xs = new XmlSerializer(typeof(UserData));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
-		// The text writer wraps the memory stream, so both names refer to the same buffer of UTF-8
-		// bytes.
-		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
 		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
 	    return XmlizedString;
 	}
